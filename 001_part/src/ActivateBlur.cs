@@ -4,6 +4,10 @@ using UnityEngine;
 [Serializable]
 public partial class ActivateBlur : MonoBehaviour
 {
+	public Blur _blur;
+	public Fisheye _FishEye;
+	public int _StartFishEye;
+
 	public ActivateBlur()
 	{
 	}
