@@ -30,6 +30,7 @@ public class MoveLight : MonoBehaviour {
 		shake_decay = 0.002f;
 		Invoke("delaySound",1.5f);
 		hidePicture = false;
+		counterTime = Time.time;
 	}
 	
 	// Update is called once per frame
