@@ -180,5 +180,7 @@ public class JobTests {
 		Assert.Equal("video", Application.loadedLevelName);
 		Run(0.4f);
 		Assert.Equal("Splash", Application.loadedLevelName);
+		Run(2f);
+		Assert.DoesNotContain("start", played);
 	}
 }
