@@ -118,6 +118,7 @@ public class JobTests {
 		To(30f);
 		Assert.True(light.intensity < 0.01f);
 		To(32f);
+		Assert.InRange(music.transform.position.z, 2.9f, 3.1f);
 		Assert.Equal(1f, light.intensity);
 		Assert.True(eye.GetComponent<Blur>().enabled);
 		Assert.True(chair.eulerAngles.x > 4f);
@@ -164,6 +165,7 @@ public class JobTests {
 		Assert.Equal(2f, eye.GetComponent<Blur>().strength);
 		var fisheye = eye.GetComponent<Fisheye>();
 		eye.SendMessage("startFisheye");
+		Assert.True(fisheye.enabled);
 		Run(0.5f);
 		Assert.InRange(fisheye.strength, 0.45f, 0.55f);
 		eye.SendMessage("destroyFisheye");
