@@ -21,7 +21,8 @@ public static class Program {
 			move.playSound = Clip("thunder", 3f);
 			move.playSoundStartGame = Clip("start", 4f);
 			move.playSoundSpecial = Clip("scream", 2f);
-			Title(0.1f).AddComponent<ControlHome>().gameObjectTobe = GameObject.Find("Title").transform;
+			var title = Title(0.1f);
+			title.AddComponent<ControlHome>().gameObjectTobe = title.transform;
 		};
 		FrameLoop.levels["Game"] = () => {
 			var head = Make("Head", 0, 1.6f, 0);
@@ -40,7 +41,8 @@ public static class Program {
 			ride._ControlChair._RootChair = Make("Chair Root", 0, 0, 3).transform;
 		};
 		FrameLoop.levels["video"] = () => {
-			Title(1f).AddComponent<ControlEndGame>().gameObjectTobe = GameObject.Find("Title").transform;
+			var title = Title(1f);
+			title.AddComponent<ControlEndGame>().gameObjectTobe = title.transform;
 		};
 	}
 
