@@ -10,7 +10,7 @@ public class MoveLight : MonoBehaviour {
 	public Transform planeStart;
 	public Transform mCamera;
 	bool isStartmove = true;
-	Vector3 originPosition;
+	Vector3 originEulerAngles;
 	Quaternion originRotation;
 	float shake_decay;
 	float shake_intensity;
@@ -24,7 +24,7 @@ public class MoveLight : MonoBehaviour {
 	void Start () {
 		if(objectSpecial != null)
 		_CurrentColor = objectSpecial.GetComponent<Renderer>().material.color;
-		originPosition = planeStart.eulerAngles;
+		originEulerAngles = planeStart.eulerAngles;
 		originRotation = planeStart.rotation;
 		shake_intensity = 10;
 		shake_decay = 0.002f;
@@ -80,7 +80,7 @@ public class MoveLight : MonoBehaviour {
 
 	void rotatePlaneStart(){
 		shake_intensity += 20f * Time.deltaTime;
-		planeStart.eulerAngles = new Vector3(originPosition.x, originPosition.y + Random.Range(-shake_intensity,shake_intensity) * .2f, originPosition.z);
+		planeStart.eulerAngles = new Vector3(originEulerAngles.x, originEulerAngles.y + Random.Range(-shake_intensity,shake_intensity) * .2f, originEulerAngles.z);
 	}
 	void waitingLighting(){
 		isStartmove = true;
