@@ -151,8 +151,7 @@ public class ControllCamera : MonoBehaviour {
 			_Light1.color = Color.Lerp(_Light1.color,_color3,Time.deltaTime * 0.5f);
 		}else if(_Audio.time > 27){
 			_StartCameraStep = 2;
-			float _T = (1f - (Time.time - _RealTime)/4f) * _Light1.intensity;
-			_Light1.intensity = _T;
+			_Light1.intensity = (1f - (Time.time - _RealTime)/4f) * _Light1.intensity;
 		}else if(_Audio.time > 10){
 			if(!_StartCamera){
 				_StartCamera = true;
