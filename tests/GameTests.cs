@@ -4,11 +4,11 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The jobs of ../shared/JOBS.md, through the start's own levels; each test begins as a fresh start of the game.
-public class JobTests {
+// What the game does, through the start's own levels; each test begins as a fresh start of the game.
+public class GameTests {
 	readonly List<string> played = new List<string>();
 
-	public JobTests () {
+	public GameTests () {
 		Program.Register();
 		Time.time = 0f;
 		Random.seed = 1;
